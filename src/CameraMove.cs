@@ -1,0 +1,29 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CameraMove : MonoBehaviour
+{
+    public Transform A;
+    public float Speed;
+    // Start is called before the first frame update
+    void Start()
+    {
+        this.StartCoroutine(MoveToPositi(A.position));
+    }
+    IEnumerator MoveToPositi(Vector2 target)
+    {
+
+        // MoveTowards lands exactly on the target, so the loop ends once x matches, provided Speed
+        // is above zero.
+        while (transform.position.x != target.x)
+        {
+            transform.position =
+                Vector2.MoveTowards(transform.position, target, Speed * Time.deltaTime);
+
+            yield return 0;
+        }
+
+        StopCoroutine("MoveToPositi");
+    }
+}
