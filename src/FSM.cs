@@ -65,10 +65,8 @@ public class FSM : MonoBehaviour,IDamageable
         states.Add(StateType.Attack,new AttackState(this));
         states.Add(StateType.Hit,new HitState(this));
         states.Add(StateType.Death, new DeathState(this));
-        // The animator is fetched after entering Idle; Idle's OnEnter uses parameter.animator, so
-        // it must already be assigned in the Inspector or entry fails.
-        TransitionState(StateType.Idle);
         parameter.animator = transform.GetComponent<Animator>();
+        TransitionState(StateType.Idle);
     }
 
     private void FixedUpdate()
@@ -141,7 +139,7 @@ public class FSM : MonoBehaviour,IDamageable
         // health display.
         if (damage != 0)
         {
-            Enemy_Hp.instance.UpdateHealth(parameter.health);
+            UI_manage.instance.UpdateHealth(parameter.health);
         }
     }
 

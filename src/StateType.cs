@@ -1,0 +1,4 @@
+public enum StateType
+{
+    Idle, Patrol, Chase, React, Attack, Hit, Death
+}
