@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -221,5 +224,20 @@ public class LevelTests : SceneTest
         Assert.Equal("load", SceneManager.GetActiveScene().name);
         ui.OnExit();
         Assert.True(Application.quitCalled);
+    }
+
+    [Fact]
+    public void TheStartPlaysSence1ThroughToSence2()
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        Assembly.Load("Example").EntryPoint.Invoke(null, new object[] { new string[0] });
+        Console.SetOut(console);
+        Assert.Contains("enemy: react", output.ToString());
+        Assert.Contains("javelin: at", output.ToString());
+        Assert.Contains("fragments: (", output.ToString());
+        Assert.Contains("door: open", output.ToString());
+        Assert.Equal("Sence2", SceneManager.GetActiveScene().name);
     }
 }
