@@ -109,13 +109,15 @@ void Play(float seconds, Action input)
         var state = animator.GetCurrentAnimatorStateInfo(0);
         Show("enemy", enemy ? clips.FirstOrDefault(state.IsName) : "destroyed");
         Show("enemy health", $"{fsm.parameter.health:F2}, HP bar fill {ui.HP.fillAmount:F2}");
-        if (enemy && state.IsName("attack") != attacking && (attacking = !attacking))
+        bool attack = enemy && state.IsName("attack");
+        if (attack && !attacking)
         {
             enemy.SendMessage("Throw_attack");
             var javelin = GameObject.Find("Javelin(Clone)");
             Show("javelin", $"at {javelin.transform.position}, facing {(javelin.transform.localScale.x < 0 ? "left" : "right")}");
             pool.ReturnPool_Javelin(javelin);
         }
+        attacking = attack;
         Show("fragments", string.Join(" ", explodable.fragments.Select(f => f.transform.position)));
         Show("door", door.anim.GetBool("isopen") ? "open" : "closed");
         Show("scene", SceneManager.GetActiveScene().name);
