@@ -19,7 +19,7 @@ public class CameraMove : MonoBehaviour
         while (transform.position.x != target.x)
         {
             transform.position =
-                Vector2.MoveTowards(transform.position, target, Speed * Time.deltaTime);
+                Vector3.MoveTowards(transform.position, new Vector3(target.x, target.y, transform.position.z), Speed * Time.deltaTime);
 
             yield return 0;
         }

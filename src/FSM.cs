@@ -150,7 +150,7 @@ public class FSM : MonoBehaviour,IDamageable
             _explodable = GetComponent<Explodable>();
             _explodable.explode();
             coll.isTrigger = true;
-            Invoke("FutiDestroy", 4f);
+            Destroy(parameter.Futi, 4f);
         }
         else
         {

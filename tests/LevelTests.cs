@@ -13,12 +13,14 @@ public class LevelTests : SceneTest
     public void CameraGlidesToPointAAndStopsOnItsX()
     {
         var camera = Spawn("Camera").AddComponent<CameraMove>();
+        camera.transform.position = new Vector3(0, 0, -10);
         camera.A = Point(5);
         camera.Speed = 2;
         Engine.Run(1);
         Assert.InRange(camera.transform.position.x, 1.9f, 2.1f);
         Engine.Run(2);
         Assert.Equal(5, camera.transform.position.x);
+        Assert.Equal(-10, camera.transform.position.z);
     }
 
     [Theory]

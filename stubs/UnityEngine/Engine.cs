@@ -10,8 +10,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Stand-in only: the host's hold on the loop. Step runs one frame: Start, the fixed steps (each
-    /// FixedUpdate followed by the trigger messages), Update, coroutines, Invoke, OnGUI, then the
-    /// frame's destroys and scene load.
+    /// FixedUpdate followed by the trigger messages), Update, coroutines, Invoke, timed destroys,
+    /// OnGUI, then the frame's destroys and scene load.
     /// </summary>
     public static class Engine
     {
@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static readonly List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
+        internal static readonly List<(GameObject target, float due)> timed = new List<(GameObject, float)>();
         static readonly List<Routine> routines = new List<Routine>();
         static double frameTime, fixedTime;
         static int frameCount;
@@ -56,7 +57,15 @@ namespace UnityEngine
             foreach (var due in invokes.Where(i => i.due <= Time.time).ToList())
             {
                 invokes.Remove(due);
-                Call(due.target, due.method);
+                if (due.target)
+                {
+                    Call(due.target, due.method);
+                }
+            }
+            foreach (var due in timed.Where(t => t.due <= Time.time).ToList())
+            {
+                timed.Remove(due);
+                Object.Destroy(due.target);
             }
             GUI.labels.Clear();
             Broadcast("OnGUI");
@@ -103,6 +112,7 @@ namespace UnityEngine
             objects.Clear();
             doomed.Clear();
             invokes.Clear();
+            timed.Clear();
             routines.Clear();
             Physics2D.touching.Clear();
             frameTime = fixedTime = frameCount = 0;

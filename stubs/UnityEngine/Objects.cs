@@ -43,6 +43,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Destroys the object after t scaled seconds.</summary>
+        public static void Destroy(GameObject obj, float t) => Engine.timed.Add((obj, Time.time + t));
+
         public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
     }
 
@@ -151,7 +154,7 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) =>
             Engine.StopCoroutines(r => ReferenceEquals(r.owner, this) && r.body.GetType().Name.StartsWith("<" + methodName + ">"));
 
-        /// <summary>Calls the method after time scaled seconds, even if this behaviour is destroyed meanwhile.</summary>
+        /// <summary>Calls the method after time scaled seconds, unless this behaviour is destroyed meanwhile.</summary>
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
     }
 
