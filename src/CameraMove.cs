@@ -9,9 +9,9 @@ public class CameraMove : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        this.StartCoroutine(MoveToPositi(A.position));
+        this.StartCoroutine(MoveToPosition(A.position));
     }
-    IEnumerator MoveToPositi(Vector2 target)
+    IEnumerator MoveToPosition(Vector2 target)
     {
 
         // MoveTowards lands exactly on the target, so the loop ends once x matches, provided Speed
@@ -24,6 +24,6 @@ public class CameraMove : MonoBehaviour
             yield return 0;
         }
 
-        StopCoroutine("MoveToPositi");
+        StopCoroutine("MoveToPosition");
     }
 }
