@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Stand-in only: the host's hold on the loop. Step runs one frame: Start, the fixed steps (each
-    /// FixedUpdate followed by the trigger messages), Update, coroutines, Invoke, timed destroys,
+    /// FixedUpdate followed by the trigger messages), Update, coroutines, Invoke and timed destroys,
     /// OnGUI, then the frame's destroys and scene load.
     /// </summary>
     public static class Engine
@@ -18,8 +18,8 @@ namespace UnityEngine
         public const float FixedStep = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour target, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
-        internal static readonly List<(GameObject target, float due)> timed = new List<(GameObject, float)>();
+        /// <summary>Invokes and timed destroys; each runs when due, unless its target is destroyed meanwhile.</summary>
+        internal static readonly List<(Object target, Action action, float due)> delayed = new List<(Object, Action, float)>();
         static readonly List<Routine> routines = new List<Routine>();
         static double frameTime, fixedTime;
         static int frameCount;
@@ -54,18 +54,13 @@ namespace UnityEngine
             {
                 routine.Resume();
             }
-            foreach (var due in invokes.Where(i => i.due <= Time.time).ToList())
+            foreach (var due in delayed.Where(d => d.due <= Time.time).ToList())
             {
-                invokes.Remove(due);
+                delayed.Remove(due);
                 if (due.target)
                 {
-                    Call(due.target, due.method);
+                    due.action();
                 }
-            }
-            foreach (var due in timed.Where(t => t.due <= Time.time).ToList())
-            {
-                timed.Remove(due);
-                Object.Destroy(due.target);
             }
             GUI.labels.Clear();
             Broadcast("OnGUI");
@@ -111,8 +106,7 @@ namespace UnityEngine
             objects.ForEach(g => g.destroyed = true);
             objects.Clear();
             doomed.Clear();
-            invokes.Clear();
-            timed.Clear();
+            delayed.Clear();
             routines.Clear();
             Physics2D.touching.Clear();
             frameTime = fixedTime = frameCount = 0;

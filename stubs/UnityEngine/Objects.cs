@@ -44,7 +44,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys the object after t scaled seconds.</summary>
-        public static void Destroy(GameObject obj, float t) => Engine.timed.Add((obj, Time.time + t));
+        public static void Destroy(GameObject obj, float t) => Engine.delayed.Add((obj, () => Destroy(obj), Time.time + t));
 
         public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
     }
@@ -155,7 +155,7 @@ namespace UnityEngine
             Engine.StopCoroutines(r => ReferenceEquals(r.owner, this) && r.body.GetType().Name.StartsWith("<" + methodName + ">"));
 
         /// <summary>Calls the method after time scaled seconds, unless this behaviour is destroyed meanwhile.</summary>
-        public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+        public void Invoke(string methodName, float time) => Engine.delayed.Add((this, () => Engine.Call(this, methodName), Time.time + time));
     }
 
     public class WaitForSeconds
